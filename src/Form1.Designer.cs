@@ -8,6 +8,254 @@ namespace websocket_sharp_server
     public partial class Form1 : global::System.Windows.Forms.Form
     {
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.menuStrip3 = new System.Windows.Forms.MenuStrip();
+            this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.languageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.chooseOnStartToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.updatesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.checkOnStartToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.expertModeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.beendenToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.Panel1 = new System.Windows.Forms.Panel();
+            this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
+            this.Label4 = new System.Windows.Forms.Label();
+            this.lb_Addressen = new System.Windows.Forms.ComboBox();
+            this.bStart = new System.Windows.Forms.Button();
+            this.bDiscovery = new System.Windows.Forms.Button();
+            this.cb_searchOldDevices = new System.Windows.Forms.CheckBox();
+            this.cbCentralDevice = new System.Windows.Forms.CheckBox();
+            this.Label1 = new System.Windows.Forms.Label();
+            this.lb_devices = new System.Windows.Forms.ListBox();
+            this.bSpeichern = new System.Windows.Forms.Button();
+            this.panel3 = new System.Windows.Forms.Panel();
+            this.tableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
+            this.TabControl1 = new System.Windows.Forms.TabControl();
+            this.TabGeneral = new System.Windows.Forms.TabPage();
+            this.TabAudio = new System.Windows.Forms.TabPage();
+            this.TabSipAccount = new System.Windows.Forms.TabPage();
+            this.TabNetwork = new System.Windows.Forms.TabPage();
+            this.TabVideo = new System.Windows.Forms.TabPage();
+            this.tbEmpfangen = new System.Windows.Forms.TextBox();
+            this.panelExpert = new System.Windows.Forms.Panel();
+            this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
+            this.Recource = new System.Windows.Forms.Label();
+            this.lbResource = new System.Windows.Forms.ListBox();
+            this.Label3 = new System.Windows.Forms.Label();
+            this.tb_id = new System.Windows.Forms.TextBox();
+            this.bGet = new System.Windows.Forms.Button();
+            this.bPut = new System.Windows.Forms.Button();
+            this.bAdd = new System.Windows.Forms.Button();
+            this.button1 = new System.Windows.Forms.Button();
+            this.menuStrip3.SuspendLayout();
+            this.Panel1.SuspendLayout();
+            this.tableLayoutPanel1.SuspendLayout();
+            this.panel3.SuspendLayout();
+            this.tableLayoutPanel2.SuspendLayout();
+            this.TabControl1.SuspendLayout();
+            this.panelExpert.SuspendLayout();
+            this.flowLayoutPanel1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // menuStrip3
+            // 
+            this.menuStrip3.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.optionsToolStripMenuItem, this.helpToolStripMenuItem });
+            this.menuStrip3.Name = "menuStrip3";
+            this.optionsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.languageToolStripMenuItem, this.updatesToolStripMenuItem, this.expertModeToolStripMenuItem, this.beendenToolStripMenuItem });
+            this.optionsToolStripMenuItem.Text = "Options";
+            this.languageToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.chooseOnStartToolStripMenuItem });
+            this.languageToolStripMenuItem.Text = "Language";
+            this.chooseOnStartToolStripMenuItem.CheckOnClick = true;
+            this.chooseOnStartToolStripMenuItem.Text = "Choose on start";
+            this.chooseOnStartToolStripMenuItem.Click += new System.EventHandler(this.chooseOnStartToolStripMenuItem_Click);
+            this.updatesToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.checkOnStartToolStripMenuItem });
+            this.updatesToolStripMenuItem.Text = "Updates";
+            this.checkOnStartToolStripMenuItem.CheckOnClick = true;
+            this.checkOnStartToolStripMenuItem.Text = "Check for updates on start";
+            this.checkOnStartToolStripMenuItem.Click += new System.EventHandler(this.checkOnStartToolStripMenuItem_Click);
+            this.expertModeToolStripMenuItem.CheckOnClick = true;
+            this.expertModeToolStripMenuItem.Text = "Expert mode";
+            this.expertModeToolStripMenuItem.CheckedChanged += new System.EventHandler(this.expertModeToolStripMenuItem_CheckedChanged);
+            this.beendenToolStripMenuItem.Text = "Close";
+            this.beendenToolStripMenuItem.Click += new System.EventHandler(this.bBeenden_Click);
+            this.helpToolStripMenuItem.Text = "Help";
+            // 
+            // Panel1: the device column
+            // 
+            this.Panel1.Controls.Add(this.tableLayoutPanel1);
+            this.Panel1.Dock = System.Windows.Forms.DockStyle.Left;
+            this.Panel1.Name = "Panel1";
+            this.Panel1.Width = 240;
+            this.tableLayoutPanel1.ColumnCount = 1;
+            this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tableLayoutPanel1.Controls.Add(this.Label4, 0, 0);
+            this.tableLayoutPanel1.Controls.Add(this.lb_Addressen, 0, 1);
+            this.tableLayoutPanel1.Controls.Add(this.bStart, 0, 2);
+            this.tableLayoutPanel1.Controls.Add(this.bDiscovery, 0, 3);
+            this.tableLayoutPanel1.Controls.Add(this.cb_searchOldDevices, 0, 4);
+            this.tableLayoutPanel1.Controls.Add(this.cbCentralDevice, 0, 5);
+            this.tableLayoutPanel1.Controls.Add(this.Label1, 0, 6);
+            this.tableLayoutPanel1.Controls.Add(this.lb_devices, 0, 7);
+            this.tableLayoutPanel1.Controls.Add(this.bSpeichern, 0, 8);
+            this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tableLayoutPanel1.Name = "tableLayoutPanel1";
+            this.tableLayoutPanel1.RowCount = 9;
+            for (int row = 0; row < 9; row++)
+                this.tableLayoutPanel1.RowStyles.Add(row == 7 ? new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F) : new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));
+            this.Label4.AutoSize = true;
+            this.Label4.Name = "Label4";
+            this.Label4.Text = "Local IP";
+            this.lb_Addressen.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lb_Addressen.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.lb_Addressen.Name = "lb_Addressen";
+            this.bStart.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.bStart.Name = "bStart";
+            this.bStart.Height = 30;
+            this.bStart.Text = "connect";
+            this.bStart.Click += new System.EventHandler(this.bStart_Click);
+            this.bDiscovery.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.bDiscovery.Name = "bDiscovery";
+            this.bDiscovery.Height = 30;
+            this.bDiscovery.Text = "Search devices";
+            this.bDiscovery.Click += new System.EventHandler(this.bDiscovery_Click);
+            this.cb_searchOldDevices.AutoSize = true;
+            this.cb_searchOldDevices.Name = "cb_searchOldDevices";
+            this.cb_searchOldDevices.Text = "Search old devices";
+            this.cb_searchOldDevices.CheckedChanged += new System.EventHandler(this.cb_searchOldDevices_CheckedChanged);
+            this.cbCentralDevice.AutoSize = true;
+            this.cbCentralDevice.Name = "cbCentralDevice";
+            this.cbCentralDevice.Text = "Central device";
+            this.cbCentralDevice.CheckedChanged += new System.EventHandler(this.cbCentralDevice_CheckedChanged);
+            this.Label1.AutoSize = true;
+            this.Label1.Name = "Label1";
+            this.Label1.Text = "Select device";
+            this.lb_devices.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lb_devices.Name = "lb_devices";
+            this.lb_devices.SelectedIndexChanged += new System.EventHandler(this.lb_devices_SelectedIndexChanged);
+            this.bSpeichern.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.bSpeichern.Enabled = false;
+            this.bSpeichern.Name = "bSpeichern";
+            this.bSpeichern.Height = 30;
+            this.bSpeichern.Text = "Store to device";
+            this.bSpeichern.Click += new System.EventHandler(this.bSpeichern_Click);
+            // 
+            // panel3: the tabs, the monitor and the expert panel
+            // 
+            this.panel3.Controls.Add(this.tableLayoutPanel2);
+            this.panel3.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panel3.Name = "panel3";
+            this.tableLayoutPanel2.ColumnCount = 1;
+            this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tableLayoutPanel2.Controls.Add(this.TabControl1, 0, 0);
+            this.tableLayoutPanel2.Controls.Add(this.tbEmpfangen, 0, 1);
+            this.tableLayoutPanel2.Controls.Add(this.panelExpert, 0, 2);
+            this.tableLayoutPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tableLayoutPanel2.Name = "tableLayoutPanel2";
+            this.tableLayoutPanel2.RowCount = 3;
+            this.tableLayoutPanel2.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 70F));
+            this.tableLayoutPanel2.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 30F));
+            this.tableLayoutPanel2.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.AutoSize));
+            this.TabControl1.Controls.Add(this.TabGeneral);
+            this.TabControl1.Controls.Add(this.TabAudio);
+            this.TabControl1.Controls.Add(this.TabSipAccount);
+            this.TabControl1.Controls.Add(this.TabNetwork);
+            this.TabControl1.Controls.Add(this.TabVideo);
+            this.TabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.TabControl1.Name = "TabControl1";
+            this.TabControl1.Visible = false;
+            this.TabGeneral.AutoScroll = true;
+            this.TabGeneral.Name = "TabGeneral";
+            this.TabGeneral.Text = "General";
+            this.TabAudio.AutoScroll = true;
+            this.TabAudio.Name = "TabAudio";
+            this.TabAudio.Text = "Audio";
+            this.TabSipAccount.AutoScroll = true;
+            this.TabSipAccount.Name = "TabSipAccount";
+            this.TabSipAccount.Text = "SIP accounts";
+            this.TabNetwork.AutoScroll = true;
+            this.TabNetwork.Name = "TabNetwork";
+            this.TabNetwork.Text = "Network";
+            this.TabVideo.AutoScroll = true;
+            this.TabVideo.Name = "TabVideo";
+            this.TabVideo.Text = "Video";
+            this.tbEmpfangen.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tbEmpfangen.Multiline = true;
+            this.tbEmpfangen.Name = "tbEmpfangen";
+            this.tbEmpfangen.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.panelExpert.AutoSize = true;
+            this.panelExpert.Controls.Add(this.flowLayoutPanel1);
+            this.panelExpert.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.panelExpert.Name = "panelExpert";
+            this.panelExpert.Visible = false;
+            this.flowLayoutPanel1.AutoSize = true;
+            this.flowLayoutPanel1.Controls.AddRange(new System.Windows.Forms.Control[] { this.Recource, this.lbResource, this.Label3, this.tb_id, this.bGet, this.bPut, this.bAdd, this.button1 });
+            this.flowLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Top;
+            this.flowLayoutPanel1.Name = "flowLayoutPanel1";
+            this.Recource.AutoSize = true;
+            this.Recource.Name = "Recource";
+            this.Recource.Text = "Resource";
+            this.lbResource.Name = "lbResource";
+            this.lbResource.Size = new System.Drawing.Size(260, 95);
+            this.lbResource.SelectedIndexChanged += new System.EventHandler(this.ListBox1_SelectedIndexChanged);
+            this.Label3.AutoSize = true;
+            this.Label3.Name = "Label3";
+            this.Label3.Text = "Id";
+            this.tb_id.Enabled = false;
+            this.tb_id.Name = "tb_id";
+            this.bGet.Name = "bGet";
+            this.bGet.Text = "GET";
+            this.bGet.Click += new System.EventHandler(this.b_get_Click);
+            this.bPut.Name = "bPut";
+            this.bPut.Text = "PUT";
+            this.bPut.Click += new System.EventHandler(this.bSenden_Click);
+            this.bAdd.Name = "bAdd";
+            this.bAdd.Text = "Add";
+            this.bAdd.Click += new System.EventHandler(this.bAdd_Click);
+            this.button1.Name = "button1";
+            this.button1.Visible = false;
+            // 
+            // Form1
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(1100, 760);
+            this.Controls.Add(this.panel3);
+            this.Controls.Add(this.Panel1);
+            this.Controls.Add(this.menuStrip3);
+            this.MainMenuStrip = this.menuStrip3;
+            this.Name = "Form1";
+            this.Load += new System.EventHandler(this.Form1_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
+            this.menuStrip3.ResumeLayout(false);
+            this.menuStrip3.PerformLayout();
+            this.flowLayoutPanel1.ResumeLayout(false);
+            this.flowLayoutPanel1.PerformLayout();
+            this.panelExpert.ResumeLayout(false);
+            this.panelExpert.PerformLayout();
+            this.TabControl1.ResumeLayout(false);
+            this.tableLayoutPanel2.ResumeLayout(false);
+            this.tableLayoutPanel2.PerformLayout();
+            this.panel3.ResumeLayout(false);
+            this.tableLayoutPanel1.ResumeLayout(false);
+            this.tableLayoutPanel1.PerformLayout();
+            this.Panel1.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+
         public partial class Laputa : global::WebSocketSharp.Server.WebSocketBehavior
         {
             protected override void OnMessage(global::WebSocketSharp.MessageEventArgs e)
@@ -19,11 +267,11 @@ namespace websocket_sharp_server
                         MissingMemberHandling = global::Newtonsoft.Json.MissingMemberHandling.Ignore
                     };
 
-                    var apiMessage = global::Newtonsoft.Json.JsonConvert.DeserializeObject<apiMessage>(e.Data, jSonSettings);
+                    var apiMessage = global::Newtonsoft.Json.JsonConvert.DeserializeObject<global::websocket_sharp_server.apiMessage>(e.Data, jSonSettings);
 
                     if (apiMessage.HEADER.resource == "/registration")
                     {
-                        var sendMessage = new apiMessage();
+                        var sendMessage = new global::websocket_sharp_server.apiMessage();
 
                         sendMessage.HEADER.resource = "/registration";
                         sendMessage.HEADER.isRequest = false;
@@ -65,7 +313,7 @@ namespace websocket_sharp_server
 
                         if (apiMessage.HEADER.resource.StartsWith("/shared/sipContacts/_"))
                         {
-                            foreach (var sipContact in apiMessage.PAYLOAD)
+                            foreach (var sipContact in (global::Newtonsoft.Json.Linq.JObject)apiMessage.PAYLOAD)
                             {
                                 if (!myCopyIpDevice.settings.sipContacts.Keys.Contains(sipContact.Key)) myCopyIpDevice.settings.sipContacts.Add(sipContact.Key, global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.mysipContacts>(sipContact.Value.ToString(), jSonSettings));
                             }
@@ -73,7 +321,7 @@ namespace websocket_sharp_server
 
                         if (apiMessage.HEADER.resource.StartsWith("/settings/buttonGroups/_"))
                         {
-                            foreach (var buttonGroup in apiMessage.PAYLOAD)
+                            foreach (var buttonGroup in (global::Newtonsoft.Json.Linq.JObject)apiMessage.PAYLOAD)
                             {
                                 myCopyIpDevice.settings.buttonGroup.Add(buttonGroup.Key, global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.mybuttonGroup>(buttonGroup.Value.ToString(), jSonSettings));
                             }
@@ -85,7 +333,7 @@ namespace websocket_sharp_server
                             checkSettings(myIpDevice.settings.network, myCopyIpDevice.settings.network, apiMessage.HEADER.resource);
                             getACopy = false;
                             global::System.Windows.Forms.MessageBox.Show(myForm.myStrings.giveString("application", "transmittedTo", false) + ": " + myIpDevice.maintenance.deviceInfo.articleNumber + ":" + myIpDevice.maintenance.deviceInfo.serialNumber.Trim(' ') + "." + global::System.Environment.NewLine + myForm.myStrings.giveString("application", "rebootingNow", false));
-                            var dummpyMessage = new apiMessage();
+                            var dummpyMessage = new global::websocket_sharp_server.apiMessage();
                             rebootDevice(0);
                             myForm.Cursor = global::System.Windows.Forms.Cursors.Default;
                         }
@@ -121,6 +369,7 @@ namespace websocket_sharp_server
                     if (apiMessage.HEADER.resource == "/maintenance/deviceInfo")
                     {
                         myIpDevice.maintenance.deviceInfo = global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mymaintenance.mydeviceinfo>(apiMessage.PAYLOAD.ToString(), jSonSettings);
+                        myIpDevice.typ = (short)(myIpDevice.maintenance.deviceInfo.display != null ? myEnums.devicetyps.cameradevice : myEnums.devicetyps.device);
                         myForm.itemToListBox(ID, myIpDevice.maintenance.deviceInfo.articleNumber + ":" + myIpDevice.maintenance.deviceInfo.serialNumber.Trim(' '), true);
                     }
 
@@ -429,6 +678,11 @@ namespace websocket_sharp_server
                             CountEstensionModules = buttonCount;
                         }
 
+                        if (apiMessage.HEADER.resource == "/shared/buttonLeds")
+                        {
+                            myIpDevice.shared.buttonLeds = global::Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(apiMessage.PAYLOAD.ToString(), jSonSettings);
+                        }
+
                         if (apiMessage.HEADER.resource == "/fromServer/ringtoneSuppression")
                         {
                             myIpDevice.fromServer.ringtoneSuppression = global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.myfromServer.myringtoneSuppression>(apiMessage.PAYLOAD.ToString(), jSonSettings);
@@ -441,7 +695,7 @@ namespace websocket_sharp_server
 
                         if (apiMessage.HEADER.resource == "/settings/sipContactGroups")
                         {
-                            foreach (var jItem in apiMessage.PAYLOAD)
+                            foreach (var jItem in (global::Newtonsoft.Json.Linq.JObject)apiMessage.PAYLOAD)
                             {
                                 myIpDevice.settings.sipContactGroups.Add(jItem.Key, global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.mysipContactGroups>(jItem.Value.ToString(), jSonSettings));
                             }
@@ -566,7 +820,7 @@ namespace websocket_sharp_server
                                     myIpDevice.fromServer.firmwareUpdate.fileName = ofd.FileName;
                                     myIpDevice.fromServer.firmwareUpdate.checksum = myForm.getMD5Hash(ofd.FileName);
                                     log("FirmwareVersion of File: " + myIpDevice.fromServer.firmwareUpdate.giveFwVersion(myIpDevice.fromServer.firmwareUpdate.fileName));
-                                    apiMessage firmwareUpdateMessages = new apiMessage(ID, "/fromServer/firmwareUpdate");
+                                    global::websocket_sharp_server.apiMessage firmwareUpdateMessages = new global::websocket_sharp_server.apiMessage(ID, "/fromServer/firmwareUpdate");
                                     firmwareUpdateMessages.HEADER.isRequest = false;
                                     firmwareUpdateMessages.HEADER.parameter = myIpDevice.fromServer.firmwareUpdate.checksum.ToString();
                                     firmwareUpdateMessages.PAYLOAD = global::Newtonsoft.Json.Linq.JToken.Parse(myIpDevice.fromServer.firmwareUpdate.restoreArray());

@@ -38,7 +38,7 @@ namespace websocket_sharp_server
             settings = new ipDevice.mySettings();
             fromServer = new ipDevice.myfromServer();
             secrets = new ipDevice.mysecrets();
-
+            shared = new ipDevice.myshared();
 
             secrets.systemKey = "";
         }
@@ -127,6 +127,7 @@ namespace websocket_sharp_server
                 {
                     public string module { get; set; }
                     public string version { get; set; }
+                    public string type { get; set; }
                 }
                 public class mydisplay
                 {
@@ -136,6 +137,17 @@ namespace websocket_sharp_server
                 }
                 public string[] networkAdapters { get; set; }
             }
+        }
+
+        public myshared shared { get; set; }
+        /// <summary>
+        /// Shared device data; buttonLeds is keyed by the button functions that drive a control
+        /// output.
+        /// </summary>
+        public class myshared
+        {
+            public myshared() { buttonLeds = new Dictionary<string, object>(); }
+            public Dictionary<string, object> buttonLeds { get; set; }
         }
 
         public myfromServer fromServer { get; set; }
@@ -149,6 +161,28 @@ namespace websocket_sharp_server
         {
             public myfromServer() { }
             public myringtoneSuppression ringtoneSuppression { get; set; }
+            public myfirmwareUpdate firmwareUpdate { get; set; }
+            /// <summary>
+            /// A firmware upload: the file, its MD5 checksum, the time allowed and the index of
+            /// the file sent. The version stands in the file's name: type_version.fwu.gz.
+            /// </summary>
+            public class myfirmwareUpdate
+            {
+                public int timer { get; set; }
+                public string fileName { get; set; }
+                public string checksum { get; set; }
+                public long fileIndex { get; private set; }
+                public void setFileIndex(long index) { fileIndex = index; }
+                public string restoreArray() { return "[]"; }
+                public string giveFwVersion(string path)
+                {
+                    var name = System.IO.Path.GetFileName(path);
+                    var start = name.IndexOf('_') + 1;
+                    if (start == 0 || !name.EndsWith(".fwu.gz"))
+                        return "";
+                    return name.Substring(start, name.Length - ".fwu.gz".Length - start);
+                }
+            }
             public class myringtoneSuppression
             {
                 public bool activation { get; set; }
@@ -399,13 +433,13 @@ namespace websocket_sharp_server
                     }
                     private string _httpString;
                     /// <summary>
-                    /// Returned only when myfunction is "httpCommand".
+                    /// Returned only when myfunction is "httpRequest".
                     /// </summary>
                     public string httpString
                     {
                         get
                         {
-                            if (myfunction == "httpCommand")
+                            if (myfunction == "httpRequest")
                                 return this._httpString;
                             else
                                 return null;
