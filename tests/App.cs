@@ -1,0 +1,98 @@
+// The program as it runs: Form1.DefaultInstance on a UI thread of its own, shared by all tests,
+// with helpers that act on the UI thread, wait for a condition and answer open dialogs.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using websocket_sharp_server;
+using Xunit;
+
+namespace Tests
+{
+    public class App : IDisposable
+    {
+        public Form1 Form;
+        public static string Data(string file) { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file); }
+
+        public App()
+        {
+            var settings = websocket_sharp_server.Properties.Settings.Default;
+            settings.ChooseOnStart = false;
+            settings.Language = "English";
+            settings.update = false;
+            settings.oldDevices = false;
+            settings.Save();
+            var ready = new ManualResetEvent(false);
+            var ui = new Thread(() =>
+            {
+                Form = Form1.DefaultInstance;
+                Form.Shown += delegate { ready.Set(); };
+                Application.Run(Form);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Assert.True(ready.WaitOne(60000), "main window shown");
+        }
+
+        public T Ui<T>(Func<T> f) { return (T)Form.Invoke(f); }
+        public void Ui(Action a) { Form.Invoke(a); }
+
+        public T Field<T>(string name)
+        {
+            return (T)typeof(Form1).GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(Form);
+        }
+
+        public static void WaitFor(Func<bool> condition, int ms = 20000)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException("condition not met");
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>
+        /// The dialog that opens over the main window within ms, or null.
+        /// </summary>
+        public Form Dialog(int ms = 20000)
+        {
+            Form dialog = null;
+            try { WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Form && f.Visible))) != null, ms); }
+            catch (TimeoutException) { }
+            return dialog;
+        }
+
+        /// <summary>
+        /// The texts of a dialog's controls, joined.
+        /// </summary>
+        public string Texts(Form dialog)
+        {
+            return Ui(() => string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text)));
+        }
+
+        /// <summary>
+        /// Closes a dialog with result; a message box through its button of that result.
+        /// </summary>
+        public void Answer(Form dialog, DialogResult result)
+        {
+            Ui(() =>
+            {
+                var button = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == result);
+                if (button != null) button.PerformClick(); else { dialog.DialogResult = result; dialog.Close(); }
+            });
+            WaitFor(() => Ui(() => !dialog.Visible));
+        }
+
+        public void Dispose()
+        {
+            Ui(() => Form.Close());
+        }
+    }
+
+    [CollectionDefinition("app")]
+    public class AppCollection : ICollectionFixture<App> { }
+}
