@@ -71,7 +71,9 @@ namespace Tests
         /// </summary>
         public string Texts(Form dialog)
         {
-            return Ui(() => string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text)));
+            // Mono's message box draws its text itself and keeps it in a field
+            var message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return Ui(() => (message == null ? "" : message.GetValue(dialog) + "|") + string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text)));
         }
 
         /// <summary>
@@ -85,6 +87,14 @@ namespace Tests
                 if (button != null) button.PerformClick(); else { dialog.DialogResult = result; dialog.Close(); }
             });
             WaitFor(() => Ui(() => !dialog.Visible));
+        }
+
+        /// <summary>
+        /// Stops the timer of the last search, so that its report comes in no later test.
+        /// </summary>
+        public void EndSearch()
+        {
+            Ui(() => Field<System.Timers.Timer>("checkDevices").Stop());
         }
 
         public void Dispose()

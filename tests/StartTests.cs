@@ -41,5 +41,49 @@ namespace Tests
             Assert.Equal("Disconnect", app.Ui(() => app.Form.bStart.Text));
             Assert.True(Reachable());
         }
+
+        [Fact]
+        public void StartWithGermanTexts()
+        {
+            var settings = websocket_sharp_server.Properties.Settings.Default;
+            app.Ui(() => app.Form.bStart.PerformClick());
+            settings.Language = "German";
+            try
+            {
+                var texts = app.Ui(() =>
+                {
+                    var german = new Form1();
+                    german.Show();
+                    var shown = german.bDiscovery.Text + "|" + german.bStart.Text + "|" + german.TabGeneral.Text;
+                    german.bStart.PerformClick();
+                    german.Close();
+                    return shown;
+                });
+                Assert.Equal("Geräte suchen|Trennen|Allgemein", texts);
+            }
+            finally
+            {
+                settings.Language = "English";
+                settings.Save();
+                Form1.Laputa.myForm = app.Form;
+                app.Ui(() => app.Form.bStart.PerformClick());
+            }
+        }
+
+        [Fact]
+        public void MenuItemsToggleAndSaveTheStartSettings()
+        {
+            var settings = websocket_sharp_server.Properties.Settings.Default;
+            var choose = app.Field<ToolStripMenuItem>("chooseOnStartToolStripMenuItem");
+            var update = app.Field<ToolStripMenuItem>("checkOnStartToolStripMenuItem");
+            app.Ui(() => { choose.PerformClick(); update.PerformClick(); });
+            settings.Reload();
+            Assert.True(settings.ChooseOnStart);
+            Assert.True(settings.update);
+            app.Ui(() => { choose.PerformClick(); update.PerformClick(); });
+            settings.Reload();
+            Assert.False(settings.ChooseOnStart);
+            Assert.False(settings.update);
+        }
     }
 }

@@ -1,0 +1,89 @@
+using System.Linq;
+using System.Windows.Forms;
+using device;
+using websocket_sharp_server;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("app")]
+    public class SearchTests
+    {
+        readonly App app;
+        public SearchTests(App app) { this.app = app; }
+
+        string[] Listed() { return app.Ui(() => app.Form.lb_devices.Items.Cast<object>().Select(i => i.ToString()).ToArray()); }
+
+        void Search()
+        {
+            app.Ui(() => app.Form.bDiscovery.PerformClick());
+        }
+
+        [Fact]
+        public void RegisteredDevicesAreListedAndLeaveWhenTheyDisconnect()
+        {
+            var indoor = new Device(App.Data("indoor.json"));
+            var outdoor = new Device(App.Data("outdoor.json"));
+            indoor.Start();
+            outdoor.Start();
+            try
+            {
+                Search();
+                App.WaitFor(() => Listed().Length == 2);
+                Assert.Contains("IVW5410-0140:100234", Listed());
+                Assert.Contains("ASI1234-0000:200118", Listed());
+                outdoor.Stop();
+                App.WaitFor(() => Listed().Length == 1);
+                Assert.Equal(new[] { "IVW5410-0140:100234" }, Listed());
+            }
+            finally
+            {
+                app.EndSearch();
+                indoor.Stop();
+                outdoor.Stop();
+            }
+            App.WaitFor(() => Listed().Length == 0);
+        }
+
+        [Fact]
+        public void NothingFoundIsReportedAfter15Seconds()
+        {
+            Search();
+            Assert.False(app.Ui(() => app.Form.bDiscovery.Enabled));
+            var dialog = app.Dialog(25000);
+            Assert.NotNull(dialog);
+            Assert.Contains("No devices were found.", app.Texts(dialog));
+            app.Answer(dialog, DialogResult.OK);
+            Assert.True(app.Ui(() => app.Form.bDiscovery.Enabled));
+        }
+
+        [Fact]
+        public void OldDevicesAreFoundThroughTheSecondServer()
+        {
+            // the old server reads mycert.pfx beside the exe, here the test host
+            var pfx = System.IO.Path.Combine(Application.StartupPath, "mycert.pfx");
+            if (!System.IO.File.Exists(pfx))
+                System.IO.File.Copy(App.Data("mycert.pfx"), pfx);
+            var old = new Device(App.Data("indoor.json"), true);
+            old.Start();
+            var checkBox = app.Field<CheckBox>("cb_searchOldDevices");
+            try
+            {
+                app.Ui(() => checkBox.Checked = true);
+                Assert.True(websocket_sharp_server.Properties.Settings.Default.oldDevices);
+                app.Ui(() => app.Form.bStart.PerformClick());
+                app.Ui(() => app.Form.bStart.PerformClick());
+                Search();
+                App.WaitFor(() => Listed().Length == 1);
+                Assert.Equal(new[] { "IVW5410-0140:100234" }, Listed());
+            }
+            finally
+            {
+                app.EndSearch();
+                old.Stop();
+                app.Ui(() => checkBox.Checked = false);
+            }
+            App.WaitFor(() => Listed().Length == 0);
+        }
+    }
+}
