@@ -97,6 +97,49 @@ namespace Tests
             Ui(() => Field<System.Timers.Timer>("checkDevices").Stop());
         }
 
+        public string[] Listed() { return Ui(() => Form.lb_devices.Items.Cast<object>().Select(i => i.ToString()).ToArray()); }
+
+        /// <summary>
+        /// Presses Search devices and waits until count devices are listed.
+        /// </summary>
+        public void Search(int count)
+        {
+            Ui(() => Form.bDiscovery.PerformClick());
+            WaitFor(() => Listed().Length == count);
+            EndSearch();
+        }
+
+        /// <summary>
+        /// Selects the listed device name and waits until its general page is read.
+        /// </summary>
+        public Form1.Laputa Select(string name)
+        {
+            Ui(() => Form.lb_devices.SelectedIndex = Array.IndexOf(Listed(), name));
+            var session = Ui(() => Form.selectedSession());
+            var device = session.myIpDevice;
+            WaitFor(() => session.getAll && Ui(() => Form.bSpeichern.Enabled) && device.maintenance.deviceInfo.buttonGroups
+                .All(g => Ui(() => Form.TabControl1.TabPages.ContainsKey("ButtonGroup" + g.id))));
+            return session;
+        }
+
+        /// <summary>
+        /// The control under root that is bound to member, or null.
+        /// </summary>
+        public Control Bound(Control root, string member)
+        {
+            return Ui(() => All(root).FirstOrDefault(c => c.DataBindings.Cast<Binding>().Any(b => b.BindingMemberInfo.BindingMember == member)));
+        }
+
+        public static System.Collections.Generic.IEnumerable<Control> All(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (var grandChild in All(child))
+                    yield return grandChild;
+            }
+        }
+
         public void Dispose()
         {
             Ui(() => Form.Close());
