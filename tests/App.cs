@@ -140,6 +140,30 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Starts a stand-in device, finds it and selects it.
+        /// </summary>
+        public Form1.Laputa Found(device.Device device, string name)
+        {
+            device.Start();
+            Search(Listed().Length + 1);
+            return Select(name);
+        }
+
+        /// <summary>
+        /// Shows page and gives its control bound to member (a page's bindings work once shown).
+        /// </summary>
+        public Control Shown(TabPage page, string member)
+        {
+            Ui(() => { Form.TabControl1.SelectedTab = page; Application.DoEvents(); });
+            return Bound(page, member);
+        }
+
+        public Button ButtonOn(Control page, string text)
+        {
+            return Ui(() => All(page).OfType<Button>().First(b => b.Text == text));
+        }
+
         public void Dispose()
         {
             Ui(() => Form.Close());

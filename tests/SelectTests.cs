@@ -31,12 +31,7 @@ namespace Tests
 
         const string indoor = "IVW5410-0140:100234", outdoor = "ASI1234-0000:200118";
 
-        // a page's bindings show their values once the page is shown
-        Control Shown(TabPage page, string member)
-        {
-            app.Ui(() => { app.Form.TabControl1.SelectedTab = page; Application.DoEvents(); });
-            return app.Bound(page, member);
-        }
+        Control Shown(TabPage page, string member) { return app.Shown(page, member); }
         string Text(TabPage page, string member) { var c = Shown(page, member); return app.Ui(() => c.Text); }
         int Slider(TabPage page, string member) { var c = (TrackBar)Shown(page, member); return app.Ui(() => c.Value); }
         string[] Pages() { return app.Ui(() => app.Form.TabControl1.TabPages.Cast<TabPage>().Select(p => p.Name).ToArray()); }

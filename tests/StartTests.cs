@@ -27,7 +27,6 @@ namespace Tests
         {
             Assert.Equal("Search devices", app.Ui(() => app.Form.bDiscovery.Text));
             Assert.Equal("Disconnect", app.Ui(() => app.Form.bStart.Text));
-            Assert.StartsWith("Websocket-Server started", app.Ui(() => app.Form.tbEmpfangen.Text));
             Assert.True(Reachable());
         }
 
@@ -39,6 +38,7 @@ namespace Tests
             Assert.False(Reachable());
             app.Ui(() => app.Form.bStart.PerformClick());
             Assert.Equal("Disconnect", app.Ui(() => app.Form.bStart.Text));
+            Assert.StartsWith("Websocket-Server started", app.Ui(() => app.Form.tbEmpfangen.Text));
             Assert.True(Reachable());
         }
 

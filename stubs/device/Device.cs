@@ -264,7 +264,7 @@ namespace device
                        .Select(k => k.Substring(p.Length).Split('/')[0]).Distinct().OrderBy(k => k, StringComparer.Ordinal).ToList();
         }
 
-        void Put(string path, JToken payload)
+        public void Put(string path, JToken payload)
         {
             lock (sync)
             {

@@ -1,0 +1,85 @@
+using System.Windows.Forms;
+using device;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("app")]
+    public class StoreTests
+    {
+        readonly App app;
+        public StoreTests(App app) { this.app = app; }
+
+        const string indoor = "IVW5410-0140:100234";
+
+        /// <summary>
+        /// Presses Store to device and confirms the report; the device reboots and leaves the list.
+        /// </summary>
+        string Store()
+        {
+            app.Ui(() => app.Form.bSpeichern.PerformClick());
+            var report = app.Dialog();
+            Assert.NotNull(report);
+            var text = app.Texts(report);
+            app.Answer(report, DialogResult.OK);
+            App.WaitFor(() => app.Listed().Length == 0);
+            return text;
+        }
+
+        [Fact]
+        public void ChangedSettingsAreStoredReadBackAndTheDeviceReboots()
+        {
+            var device = new Device(App.Data("indoor.json"));
+            try
+            {
+                app.Found(device, indoor);
+                var systemName = app.Shown(app.Form.TabGeneral, "systemName");
+                var speaker = (TrackBar)app.Shown(app.Form.TabAudio, "speakerVolume");
+                app.Ui(() => { systemName.Text = "Building B"; speaker.Value = 33; app.Form.ValidateChildren(); });
+                Assert.Contains("Settings transmitted to: " + indoor, Store());
+                Assert.DoesNotContain("differs", app.Ui(() => app.Form.tbEmpfangen.Text));
+                Assert.Equal("Building B", (string)device.Get("/settings/general")["systemName"]);
+                Assert.Equal(33, (int)device.Get("/settings/audio")["speakerVolume"]);
+            }
+            finally { device.Stop(); }
+        }
+
+        [Fact]
+        public void AReadBackThatDiffersIsReportedByItsResource()
+        {
+            var device = new Device(App.Data("indoor.json"));
+            try
+            {
+                app.Found(device, indoor);
+                // changed at the device after the program read it: not sent, read back different
+                device.Put("/settings/lighting", JObject.Parse("{'ambientLightCallIndication': false, 'ambientLightLevel': 0}"));
+                Store();
+                Assert.Contains("Setting differs after storing: /settings/lighting", app.Ui(() => app.Form.tbEmpfangen.Text));
+            }
+            finally { device.Stop(); }
+        }
+
+        [Fact]
+        public void FactorySettingsRestoreTheDevicesValues()
+        {
+            var device = new Device(App.Data("indoor.json"));
+            try
+            {
+                app.Found(device, indoor);
+                device.Put("/settings/general/systemName", "Changed");
+                app.Ui(() => app.Form.TabControl1.SelectedTab = app.Form.TabGeneral);
+                var button = app.ButtonOn(app.Form.TabGeneral, "Load factory settings");
+                app.Ui(() => app.Form.BeginInvoke(new MethodInvoker(button.PerformClick)));
+                var question = app.Dialog();
+                app.Answer(question, DialogResult.Yes);
+                App.WaitFor(() => app.Listed().Length == 0);
+                Assert.Equal("Building A", (string)device.Get("/settings/general")["systemName"]);
+                app.Search(1);
+                app.Select(indoor);
+                Assert.Equal("Building A", app.Ui(() => app.Shown(app.Form.TabGeneral, "systemName").Text));
+            }
+            finally { device.Stop(); }
+        }
+    }
+}
