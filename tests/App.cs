@@ -164,6 +164,29 @@ namespace Tests
             return Ui(() => All(page).OfType<Button>().First(b => b.Text == text));
         }
 
+        /// <summary>
+        /// Presses Store to device and confirms the report; the device reboots and leaves the list.
+        /// </summary>
+        public string Store()
+        {
+            Ui(() => Form.bSpeichern.PerformClick());
+            var report = Dialog();
+            Assert.NotNull(report);
+            var text = Texts(report);
+            Answer(report, DialogResult.OK);
+            App.WaitFor(() => Listed().Length == 0);
+            return text;
+        }
+
+        /// <summary>
+        /// Clicks a button whose click opens a dialog, and gives the dialog.
+        /// </summary>
+        public Form Open(Button button)
+        {
+            Ui(() => Form.BeginInvoke(new MethodInvoker(button.PerformClick)));
+            return Dialog();
+        }
+
         public void Dispose()
         {
             Ui(() => Form.Close());

@@ -13,20 +13,6 @@ namespace Tests
 
         const string indoor = "IVW5410-0140:100234";
 
-        /// <summary>
-        /// Presses Store to device and confirms the report; the device reboots and leaves the list.
-        /// </summary>
-        string Store()
-        {
-            app.Ui(() => app.Form.bSpeichern.PerformClick());
-            var report = app.Dialog();
-            Assert.NotNull(report);
-            var text = app.Texts(report);
-            app.Answer(report, DialogResult.OK);
-            App.WaitFor(() => app.Listed().Length == 0);
-            return text;
-        }
-
         [Fact]
         public void ChangedSettingsAreStoredReadBackAndTheDeviceReboots()
         {
@@ -37,7 +23,7 @@ namespace Tests
                 var systemName = app.Shown(app.Form.TabGeneral, "systemName");
                 var speaker = (TrackBar)app.Shown(app.Form.TabAudio, "speakerVolume");
                 app.Ui(() => { systemName.Text = "Building B"; speaker.Value = 33; app.Form.ValidateChildren(); });
-                Assert.Contains("Settings transmitted to: " + indoor, Store());
+                Assert.Contains("Settings transmitted to: " + indoor, app.Store());
                 Assert.DoesNotContain("differs", app.Ui(() => app.Form.tbEmpfangen.Text));
                 Assert.Equal("Building B", (string)device.Get("/settings/general")["systemName"]);
                 Assert.Equal(33, (int)device.Get("/settings/audio")["speakerVolume"]);
@@ -54,7 +40,7 @@ namespace Tests
                 app.Found(device, indoor);
                 // changed at the device after the program read it: not sent, read back different
                 device.Put("/settings/lighting", JObject.Parse("{'ambientLightCallIndication': false, 'ambientLightLevel': 0}"));
-                Store();
+                app.Store();
                 Assert.Contains("Setting differs after storing: /settings/lighting", app.Ui(() => app.Form.tbEmpfangen.Text));
             }
             finally { device.Stop(); }
@@ -70,8 +56,7 @@ namespace Tests
                 device.Put("/settings/general/systemName", "Changed");
                 app.Ui(() => app.Form.TabControl1.SelectedTab = app.Form.TabGeneral);
                 var button = app.ButtonOn(app.Form.TabGeneral, "Load factory settings");
-                app.Ui(() => app.Form.BeginInvoke(new MethodInvoker(button.PerformClick)));
-                var question = app.Dialog();
+                var question = app.Open(button);
                 app.Answer(question, DialogResult.Yes);
                 App.WaitFor(() => app.Listed().Length == 0);
                 Assert.Equal("Building A", (string)device.Get("/settings/general")["systemName"]);
