@@ -50,6 +50,7 @@ namespace Tests
             Assert.Equal(60, Slider(form.TabAudio, "speakerVolume"));
             Assert.Equal(70, Slider(form.TabAudio, "ringtoneVolume"));
             Assert.NotNull(app.Bound(form.TabAudio, "call"));
+            Assert.Null(app.Bound(form.TabAudio, "microphoneAgcMaxGain"));
             Assert.Equal("flat1", Text(form.TabSipAccount, "userId"));
             Assert.Equal("indoor-flat1", Text(form.TabNetwork, "hostname"));
             Assert.Equal("192.168.1.50", Text(form.TabNetwork, "ipAddr"));
