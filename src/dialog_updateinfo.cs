@@ -47,7 +47,7 @@ namespace websocket_sharp_server
 				try
 				{
 					this.sw.Start();
-					this.webClient.DownloadFileAsync(new Uri("http://updates.example/download/configoIP/" + this.dateiname), Path.GetTempPath() + this.dateiname);
+					this.webClient.DownloadFileAsync(new Uri(global::websocket_sharp_server.Properties.Settings.Default.updateServer + this.dateiname), Path.GetTempPath() + this.dateiname);
 				}
 				catch (Exception obj)
 				{

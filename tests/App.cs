@@ -56,12 +56,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// The dialog that opens over the main window within ms, or null.
+        /// The dialog that opens over the main window (and over) within ms, or null.
         /// </summary>
-        public Form Dialog(int ms = 20000)
+        public Form Dialog(int ms = 20000, Form over = null)
         {
             Form dialog = null;
-            try { WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Form && f.Visible))) != null, ms); }
+            try { WaitFor(() => (dialog = Ui(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Form && f != over && f.Visible))) != null, ms); }
             catch (TimeoutException) { }
             return dialog;
         }

@@ -95,5 +95,17 @@ namespace websocket_sharp_server.Properties {
                 this["oldDevices"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://updates.example/download/configoIP/")]
+        public string updateServer {
+            get {
+                return ((string)(this["updateServer"]));
+            }
+            set {
+                this["updateServer"] = value;
+            }
+        }
     }
 }
