@@ -45,6 +45,7 @@ namespace Tests
             Assert.True(app.Ui(() => form.TabControl1.Visible));
             Assert.Equal("Building A", Text(form.TabGeneral, "systemName"));
             Assert.Equal("Indoor station flat 1", Text(form.TabGeneral, "deviceLabel"));
+            Assert.True(app.Ui(() => app.Bound(form.TabGeneral, "systemName").Top > app.Bound(form.TabGeneral, "deviceLabel").Top));
             Assert.NotNull(app.Bound(form.TabGeneral, "ambientLightLevel"));
             Assert.Null(app.Bound(form.TabGeneral, "httpControl"));
             Assert.Equal(60, Slider(form.TabAudio, "speakerVolume"));
