@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Threading;
 using System.Windows.Forms;
@@ -67,6 +68,31 @@ namespace Tests
                 settings.Save();
                 Form1.Laputa.myForm = app.Form;
                 app.Ui(() => app.Form.bStart.PerformClick());
+            }
+        }
+
+        [Fact]
+        public void TheLanguageDialogOffersTheLanguagesAndStoresTheChoice()
+        {
+            var settings = websocket_sharp_server.Properties.Settings.Default;
+            try
+            {
+                app.Ui(() =>
+                {
+                    var dialog = new websocket_sharp_server.Texte.DialogSelectLanguage();
+                    Assert.Equal(new object[] { "English", "German" }, dialog.cbLanguage.Items.Cast<object>());
+                    dialog.Show();
+                    dialog.cbLanguage.SelectedItem = "German";
+                    dialog.bOk.PerformClick();
+                    dialog.Close();
+                });
+                settings.Reload();
+                Assert.Equal("German", settings.Language);
+            }
+            finally
+            {
+                settings.Language = "English";
+                settings.Save();
             }
         }
 
