@@ -151,6 +151,17 @@ namespace Tests
         }
 
         /// <summary>
+        /// Runs job on a stand-in indoor station, found and selected; stops the station after.
+        /// </summary>
+        public void WithIndoor(Action<device.Device, Form1.Laputa> job)
+        {
+            var station = new device.Device(Data("indoor.json"));
+            try { job(station, Found(station, "IVW5410-0140:100234")); }
+            finally { station.Stop(); }
+            WaitFor(() => Listed().Length == 0);
+        }
+
+        /// <summary>
         /// Shows page and gives its control bound to member (a page's bindings work once shown).
         /// </summary>
         public Control Shown(TabPage page, string member)

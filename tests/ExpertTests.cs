@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using device;
 using websocket_sharp_server;
 using Xunit;
 
@@ -25,31 +24,30 @@ namespace Tests
         {
             var item = app.Field<ToolStripMenuItem>("expertModeToolStripMenuItem");
             Assert.False(app.Ui(() => item.Available));
-            var device = new Device(App.Data("indoor.json"));
             Form1.expertModus = true;
             try
             {
-                app.Found(device, "IVW5410-0140:100234");
-                Assert.NotNull(app.Shown(app.Form.TabAudio, "microphoneAgcMaxGain"));
-                app.Ui(() => item.Checked = true);
-                Assert.True(app.Ui(() => app.Field<Panel>("panelExpert").Visible));
-                Request(app.Form.bGet, "/settings/general");
-                App.WaitFor(() => Monitor().Contains("\"systemName\": \"Building A\""));
-                app.Ui(() => app.Form.tbEmpfangen.Text = Monitor().Replace("Building A", "Building C"));
-                Request(app.Form.bPut, "/settings/general");
-                App.WaitFor(() => (string)device.Get("/settings/general/systemName") == "Building C");
-                Request(app.Form.bGet, "/settings/general");
-                App.WaitFor(() => Monitor().Contains("\"systemName\": \"Building C\""));
-                Request(app.Form.bGet, "/settings/buttonGroups", "_0");
-                App.WaitFor(() => Monitor().Contains("\"activationTime\": 5"));
+                app.WithIndoor((device, session) =>
+                {
+                    Assert.NotNull(app.Shown(app.Form.TabAudio, "microphoneAgcMaxGain"));
+                    app.Ui(() => item.Checked = true);
+                    Assert.True(app.Ui(() => app.Field<Panel>("panelExpert").Visible));
+                    Request(app.Form.bGet, "/settings/general");
+                    App.WaitFor(() => Monitor().Contains("\"systemName\": \"Building A\""));
+                    app.Ui(() => app.Form.tbEmpfangen.Text = Monitor().Replace("Building A", "Building C"));
+                    Request(app.Form.bPut, "/settings/general");
+                    App.WaitFor(() => (string)device.Get("/settings/general/systemName") == "Building C");
+                    Request(app.Form.bGet, "/settings/general");
+                    App.WaitFor(() => Monitor().Contains("\"systemName\": \"Building C\""));
+                    Request(app.Form.bGet, "/settings/buttonGroups", "_0");
+                    App.WaitFor(() => Monitor().Contains("\"activationTime\": 5"));
+                });
             }
             finally
             {
                 app.Ui(() => item.Checked = false);
                 Form1.expertModus = false;
-                device.Stop();
             }
-            App.WaitFor(() => app.Listed().Length == 0);
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using device;
 using websocket_sharp_server;
 using Xunit;
 
@@ -43,37 +42,29 @@ namespace Tests
         [Fact]
         public void AnImageIsSentWholeInBlocks()
         {
-            var device = new Device(App.Data("indoor.json"));
-            try
+            app.WithIndoor((device, session) =>
             {
-                var session = app.Found(device, indoor);
-                var file = Image("IVW541_2.5.0.fwu.gz", 3000);
-                Update(file);
-                App.WaitFor(() => device.FirmwareLength == 3000 && !session.wait4Quittung);
-                Assert.Equal(app.Form.getMD5Hash(file), device.FirmwareMd5);
-                Assert.Equal(2, app.Ui(() => app.Form.monitor.progBar.Value));
-                Assert.False(app.Ui(() => app.Form.monitor.Visible));
-            }
-            finally { device.Stop(); }
-            App.WaitFor(() => app.Listed().Length == 0);
+            var file = Image("IVW541_2.5.0.fwu.gz", 3000);
+            Update(file);
+            App.WaitFor(() => device.FirmwareLength == 3000 && !session.wait4Quittung);
+            Assert.Equal(app.Form.getMD5Hash(file), device.FirmwareMd5);
+            Assert.Equal(2, app.Ui(() => app.Form.monitor.progBar.Value));
+            Assert.False(app.Ui(() => app.Form.monitor.Visible));
+            });
         }
 
         [Fact]
         public void AnImageOfTheRunningVersionAsksFirst()
         {
-            var device = new Device(App.Data("indoor.json"));
-            try
+            app.WithIndoor((device, session) =>
             {
-                app.Found(device, indoor);
-                Update(Image("IVW541_2.4.1.fwu.gz", 1500));
-                var question = app.Dialog();
-                Assert.Contains("same version", app.Texts(question));
-                app.Answer(question, DialogResult.No);
-                System.Threading.Thread.Sleep(1000);
-                Assert.Equal(0, device.FirmwareLength);
-            }
-            finally { device.Stop(); }
-            App.WaitFor(() => app.Listed().Length == 0);
+            Update(Image("IVW541_2.4.1.fwu.gz", 1500));
+            var question = app.Dialog();
+            Assert.Contains("same version", app.Texts(question));
+            app.Answer(question, DialogResult.No);
+            System.Threading.Thread.Sleep(1000);
+            Assert.Equal(0, device.FirmwareLength);
+            });
         }
 
         [Fact]

@@ -12,13 +12,6 @@ namespace Tests
         readonly App app;
         public SearchTests(App app) { this.app = app; }
 
-        string[] Listed() { return app.Ui(() => app.Form.lb_devices.Items.Cast<object>().Select(i => i.ToString()).ToArray()); }
-
-        void Search()
-        {
-            app.Ui(() => app.Form.bDiscovery.PerformClick());
-        }
-
         [Fact]
         public void RegisteredDevicesAreListedAndLeaveWhenTheyDisconnect()
         {
@@ -28,13 +21,12 @@ namespace Tests
             outdoor.Start();
             try
             {
-                Search();
-                App.WaitFor(() => Listed().Length == 2);
-                Assert.Contains("IVW5410-0140:100234", Listed());
-                Assert.Contains("ASI1234-0000:200118", Listed());
+                app.Search(2);
+                Assert.Contains("IVW5410-0140:100234", app.Listed());
+                Assert.Contains("ASI1234-0000:200118", app.Listed());
                 outdoor.Stop();
-                App.WaitFor(() => Listed().Length == 1);
-                Assert.Equal(new[] { "IVW5410-0140:100234" }, Listed());
+                App.WaitFor(() => app.Listed().Length == 1);
+                Assert.Equal(new[] { "IVW5410-0140:100234" }, app.Listed());
             }
             finally
             {
@@ -42,13 +34,13 @@ namespace Tests
                 indoor.Stop();
                 outdoor.Stop();
             }
-            App.WaitFor(() => Listed().Length == 0);
+            App.WaitFor(() => app.Listed().Length == 0);
         }
 
         [Fact]
         public void NothingFoundIsReportedAfter15Seconds()
         {
-            Search();
+            app.Ui(() => app.Form.bDiscovery.PerformClick());
             Assert.False(app.Ui(() => app.Form.bDiscovery.Enabled));
             var dialog = app.Dialog(25000);
             Assert.NotNull(dialog);
@@ -73,9 +65,8 @@ namespace Tests
                 Assert.True(websocket_sharp_server.Properties.Settings.Default.oldDevices);
                 app.Ui(() => app.Form.bStart.PerformClick());
                 app.Ui(() => app.Form.bStart.PerformClick());
-                Search();
-                App.WaitFor(() => Listed().Length == 1);
-                Assert.Equal(new[] { "IVW5410-0140:100234" }, Listed());
+                app.Search(1);
+                Assert.Equal(new[] { "IVW5410-0140:100234" }, app.Listed());
             }
             finally
             {
@@ -83,7 +74,7 @@ namespace Tests
                 old.Stop();
                 app.Ui(() => checkBox.Checked = false);
             }
-            App.WaitFor(() => Listed().Length == 0);
+            App.WaitFor(() => app.Listed().Length == 0);
         }
     }
 }
