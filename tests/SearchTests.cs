@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using device;
@@ -47,6 +48,30 @@ namespace Tests
             Assert.Contains("No devices were found.", app.Texts(dialog));
             app.Answer(dialog, DialogResult.OK);
             Assert.True(app.Ui(() => app.Form.bDiscovery.Enabled));
+        }
+
+        [Fact]
+        public void EachOfTwoSearchesReportsOnce()
+        {
+            var station = new Device(App.Data("indoor.json"));
+            station.Start();
+            try
+            {
+                app.Ui(() => app.Form.bDiscovery.PerformClick());
+                App.WaitFor(() => app.Listed().Length == 1 && app.Ui(() => app.Form.bDiscovery.Enabled));
+                app.Ui(() => app.Form.bDiscovery.PerformClick());
+            }
+            finally { station.Stop(); }
+            var bothReported = DateTime.Now.AddSeconds(17);
+            App.WaitFor(() => app.Listed().Length == 0);
+            int reports = 0;
+            for (Form dialog; (dialog = app.Dialog((int)Math.Max(0, (bothReported - DateTime.Now).TotalMilliseconds))) != null; reports++)
+            {
+                Assert.Contains("No devices were found.", app.Texts(dialog));
+                app.Answer(dialog, DialogResult.OK);
+            }
+            Assert.Equal(2, reports);
+            Assert.Null(app.Dialog(16000));
         }
 
         [Fact]
