@@ -38,14 +38,14 @@ namespace Tests
         {
             app.WithIndoor((device, session) =>
             {
-            var select = app.ButtonOn(Group("_0"), "Select contacts");
-            Pick(app.Open(select), DialogResult.Cancel, "Garage");
-            var button = session.myIpDevice.settings.buttonGroup["_0"].buttons[0][0];
-            Assert.Equal(new[] { "_0" }, button.sipContactIds);
-            Pick(app.Open(select), DialogResult.OK, "Front door", "Flat 2");
-            Assert.Equal(new[] { "_0", "_2" }, button.sipContactIds);
-            app.Store();
-            Assert.Equal(new[] { "_0", "_2" }, device.Get("/settings/buttonGroups/_0/buttons")[0][0]["sipContactIds"].ToObject<string[]>());
+                var select = app.ButtonOn(Group("_0"), "Select contacts");
+                Pick(app.Open(select), DialogResult.Cancel, "Garage");
+                var button = session.myIpDevice.settings.buttonGroup["_0"].buttons[0][0];
+                Assert.Equal(new[] { "_0" }, button.sipContactIds);
+                Pick(app.Open(select), DialogResult.OK, "Front door", "Flat 2");
+                Assert.Equal(new[] { "_0", "_2" }, button.sipContactIds);
+                app.Store();
+                Assert.Equal(new[] { "_0", "_2" }, device.Get("/settings/buttonGroups/_0/buttons")[0][0]["sipContactIds"].ToObject<string[]>());
             });
         }
 
@@ -54,11 +54,11 @@ namespace Tests
         {
             app.WithIndoor((device, session) =>
             {
-            app.Ui(() => app.Form.TabControl1.SelectedTab = app.Form.TabAudio);
-            var edit = app.Ui(() => App.All(app.Form.TabAudio).OfType<Button>().First(b => b.Text == "Edit"));
-            Pick(app.Open(edit), DialogResult.OK, "Garage");
-            app.Store();
-            Assert.Equal(new[] { "_1" }, device.Get("/settings/sipContactGroups/_0/sipContactIds").ToObject<string[]>());
+                app.Ui(() => app.Form.TabControl1.SelectedTab = app.Form.TabAudio);
+                var edit = app.Ui(() => App.All(app.Form.TabAudio).OfType<Button>().First(b => b.Text == "Edit"));
+                Pick(app.Open(edit), DialogResult.OK, "Garage");
+                app.Store();
+                Assert.Equal(new[] { "_1" }, device.Get("/settings/sipContactGroups/_0/sipContactIds").ToObject<string[]>());
             });
         }
 
@@ -67,13 +67,13 @@ namespace Tests
         {
             app.WithIndoor((device, session) =>
             {
-            var video = app.Field<TabPage>("TabVideo");
-            app.Ui(() => app.Form.TabControl1.SelectedTab = video);
-            var dialog = app.Open(app.ButtonOn(video, "Configure camera"));
-            app.Ui(() =>
-            {
-                var grid = App.All(dialog).OfType<PropertyGrid>().First();
-                ((websocket_sharp_server.ipDevice.mySettings.myCameras)grid.SelectedObject).description = "Entrance";
+                var video = app.Field<TabPage>("TabVideo");
+                app.Ui(() => app.Form.TabControl1.SelectedTab = video);
+                var dialog = app.Open(app.ButtonOn(video, "Configure camera"));
+                app.Ui(() =>
+                {
+                    var grid = App.All(dialog).OfType<PropertyGrid>().First();
+                    ((websocket_sharp_server.ipDevice.mySettings.myCameras)grid.SelectedObject).description = "Entrance";
             });
             app.Answer(dialog, DialogResult.OK);
             app.Store();
@@ -87,13 +87,13 @@ namespace Tests
         {
             app.WithIndoor((device, session) =>
             {
-            var speaker = (TrackBar)app.Shown(app.Form.TabAudio, "speakerVolume");
-            app.Ui(() => app.Form.BeginInvoke(new MethodInvoker(() =>
-                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(speaker, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) }))));
-            var box = app.Dialog();
-            Assert.StartsWith("60|", app.Texts(box));
-            app.Answer(box, DialogResult.OK);
+                var speaker = (TrackBar)app.Shown(app.Form.TabAudio, "speakerVolume");
+                app.Ui(() => app.Form.BeginInvoke(new MethodInvoker(() =>
+                    typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(speaker, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) }))));
+                var box = app.Dialog();
+                Assert.StartsWith("60|", app.Texts(box));
+                app.Answer(box, DialogResult.OK);
             });
         }
     }

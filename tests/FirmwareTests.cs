@@ -44,12 +44,12 @@ namespace Tests
         {
             app.WithIndoor((device, session) =>
             {
-            var file = Image("IVW541_2.5.0.fwu.gz", 3000);
-            Update(file);
-            App.WaitFor(() => device.FirmwareLength == 3000 && !session.wait4Quittung);
-            Assert.Equal(app.Form.getMD5Hash(file), device.FirmwareMd5);
-            Assert.Equal(2, app.Ui(() => app.Form.monitor.progBar.Value));
-            Assert.False(app.Ui(() => app.Form.monitor.Visible));
+                var file = Image("IVW541_2.5.0.fwu.gz", 3000);
+                Update(file);
+                App.WaitFor(() => device.FirmwareLength == 3000 && !session.wait4Quittung);
+                Assert.Equal(app.Form.getMD5Hash(file), device.FirmwareMd5);
+                Assert.Equal(2, app.Ui(() => app.Form.monitor.progBar.Value));
+                Assert.False(app.Ui(() => app.Form.monitor.Visible));
             });
         }
 
@@ -58,12 +58,12 @@ namespace Tests
         {
             app.WithIndoor((device, session) =>
             {
-            Update(Image("IVW541_2.4.1.fwu.gz", 1500));
-            var question = app.Dialog();
-            Assert.Contains("same version", app.Texts(question));
-            app.Answer(question, DialogResult.No);
-            System.Threading.Thread.Sleep(1000);
-            Assert.Equal(0, device.FirmwareLength);
+                Update(Image("IVW541_2.4.1.fwu.gz", 1500));
+                var question = app.Dialog();
+                Assert.Contains("same version", app.Texts(question));
+                app.Answer(question, DialogResult.No);
+                System.Threading.Thread.Sleep(1000);
+                Assert.Equal(0, device.FirmwareLength);
             });
         }
 
