@@ -59,6 +59,8 @@ namespace Tests
             {
                 app.Ui(() => app.Form.bDiscovery.PerformClick());
                 App.WaitFor(() => app.Listed().Length == 1 && app.Ui(() => app.Form.bDiscovery.Enabled));
+                // 5 s apart, so that each report is answered before the next one opens
+                System.Threading.Thread.Sleep(5000);
                 app.Ui(() => app.Form.bDiscovery.PerformClick());
             }
             finally { station.Stop(); }
