@@ -332,10 +332,10 @@ namespace websocket_sharp_server
                             myCopyIpDevice.settings.network = global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.mynetwork>(apiMessage.PAYLOAD.ToString(), jSonSettings);
                             checkSettings(myIpDevice.settings.network, myCopyIpDevice.settings.network, apiMessage.HEADER.resource);
                             getACopy = false;
-                            global::System.Windows.Forms.MessageBox.Show(myForm.myStrings.giveString("application", "transmittedTo", false) + ": " + myIpDevice.maintenance.deviceInfo.articleNumber + ":" + myIpDevice.maintenance.deviceInfo.serialNumber.Trim(' ') + "." + global::System.Environment.NewLine + myForm.myStrings.giveString("application", "rebootingNow", false));
+                            myForm.Invoke(new global::System.Windows.Forms.MethodInvoker(delegate { global::System.Windows.Forms.MessageBox.Show(myForm.myStrings.giveString("application", "transmittedTo", false) + ": " + myIpDevice.maintenance.deviceInfo.articleNumber + ":" + myIpDevice.maintenance.deviceInfo.serialNumber.Trim(' ') + "." + global::System.Environment.NewLine + myForm.myStrings.giveString("application", "rebootingNow", false)); }));
                             var dummpyMessage = new global::websocket_sharp_server.apiMessage();
                             rebootDevice(0);
-                            myForm.Cursor = global::System.Windows.Forms.Cursors.Default;
+                            myForm.Invoke(new global::System.Windows.Forms.MethodInvoker(delegate { myForm.Cursor = global::System.Windows.Forms.Cursors.Default; }));
                         }
 
                         if (apiMessage.HEADER.resource == "/settings/ringtones")
@@ -524,9 +524,10 @@ namespace websocket_sharp_server
                                                     httpTxt.Visible = false;
                                                     empty.Visible = true;
 
+                                                    var buttonIndex = tlpButtonIndex;
                                                     sipIdBtn.Click += delegate {
                                                         myForm.cmb = cbFunction;
-                                                        myForm.addSipIds2Combobox(btn, grp.Key, tlpButtonIndex);
+                                                        myForm.addSipIds2Combobox(btn, grp.Key, buttonIndex);
                                                     };
 
                                                     cbFunction.SelectedIndexChanged += delegate
@@ -665,7 +666,7 @@ namespace websocket_sharp_server
                             int buttonCount = 0;
 
                             keys.keys_.Sort();
-                            foreach (string key in withoutDuty)
+                            foreach (string key in keys.keys_)
                             {
                                 if (withoutDuty.Contains(key))
                                 {
@@ -811,7 +812,7 @@ namespace websocket_sharp_server
                                         var result = System.Windows.Forms.MessageBox.Show(message, title, buttons);
                                         if (result == System.Windows.Forms.DialogResult.No)
                                         {
-                                            myForm.maintenancePath = System.IO.Path.GetFileName(ofd.FileName);
+                                            myForm.maintenancePath = System.IO.Path.GetDirectoryName(ofd.FileName);
                                             return;
                                         }
                                     }
@@ -835,7 +836,7 @@ namespace websocket_sharp_server
                                         progressBarPopup.btnClear.Visible = false;
                                         progressBarPopup.progBar.Width = 400;
                                         progressBarPopup.myClient = GetMyClient();
-                                        progressBarPopup.Show();
+                                        myForm.Invoke(new global::System.Windows.Forms.MethodInvoker(progressBarPopup.Show));
                                         firmwareUpdateMessages.HEADER.isRequest = true;
                                         firmwareUpdateMessages.HEADER.resource = "/fromServer/firmwareUpdate";
                                         firmwareUpdateMessages.HEADER.operation = "PATCH";
@@ -852,10 +853,13 @@ namespace websocket_sharp_server
                                             firmwareUpdateMessages.PAYLOAD = global::Newtonsoft.Json.Linq.JArray.Parse(myForm.readFileBinary(myIpDevice.fromServer.firmwareUpdate.fileName, i));
                                             myForm.add2Monitor(myForm.Send2Client(myForm, firmwareUpdateMessages, false));
                                         }
-                                        progressBarPopup.Close();
-                                        myForm.Cursor = global::System.Windows.Forms.Cursors.Default;
+                                        myForm.Invoke(new global::System.Windows.Forms.MethodInvoker(delegate {
+                                            progressBarPopup.Close();
+                                            myForm.Cursor = global::System.Windows.Forms.Cursors.Default;
+                                        }));
                                     };
-                                    action.Invoke();
+                                    // the upload runs beside the UI thread, which shows its progress
+                                    new global::System.Threading.Thread(new global::System.Threading.ThreadStart(action)).Start();
                                 }
                             };
                             tlp.Controls.Add(fupdate, 1, tlpIndex++);

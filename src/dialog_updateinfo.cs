@@ -76,6 +76,10 @@ namespace websocket_sharp_server
 			{
 				MessageBox.Show(this.myStrings.giveString("application", "downloadCanceled", false));
 			}
+			else if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message);
+			}
 			else
 			{
 				MessageBox.Show(this.myStrings.giveString("application", "downloadCompleted", false));

@@ -355,7 +355,9 @@ namespace websocket_sharp_server
                             else
                                 return null;
                         }
-                        set { this._sipContactIds = value; }
+                        // the null that the getter gives for other functions is written to JSON;
+                        // read back, it must not replace the list
+                        set { this._sipContactIds = value ?? new List<string>(); }
                     }
                     public string locationId { get; set; }
                     /// <summary>

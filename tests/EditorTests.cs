@@ -50,6 +50,14 @@ namespace Tests
         }
 
         [Fact]
+        public void AButtonOfAnotherFunctionReadBackFromJsonHasNoContacts()
+        {
+            var button = new websocket_sharp_server.ipDevice.mySettings.mybuttonGroup.mybutton { myfunction = "dtmfTone" };
+            var json = Newtonsoft.Json.JsonConvert.SerializeObject(button);
+            Assert.Equal("", Newtonsoft.Json.JsonConvert.DeserializeObject<websocket_sharp_server.ipDevice.mySettings.mybuttonGroup.mybutton>(json).sipContactString);
+        }
+
+        [Fact]
         public void ARingtoneGroupGetsTheContactsPicked()
         {
             app.WithIndoor((device, session) =>

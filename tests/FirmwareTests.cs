@@ -46,10 +46,21 @@ namespace Tests
             {
                 var file = Image("IVW541_2.5.0.fwu.gz", 3000);
                 Update(file);
-                App.WaitFor(() => device.FirmwareLength == 3000 && !session.wait4Quittung);
+                App.WaitFor(() => device.FirmwareLength == 3000 && !session.wait4Quittung && !app.Ui(() => app.Form.monitor.Visible));
                 Assert.Equal(app.Form.getMD5Hash(file), device.FirmwareMd5);
                 Assert.Equal(2, app.Ui(() => app.Form.monitor.progBar.Value));
-                Assert.False(app.Ui(() => app.Form.monitor.Visible));
+            });
+        }
+
+        [Fact]
+        public void TheMainWindowAnswersWhileAnImageIsSent()
+        {
+            app.WithIndoor((device, session) =>
+            {
+                Update(Image("IVW541_2.6.0.fwu.gz", 3000000));
+                App.WaitFor(() => app.Ui(() => app.Form.monitor != null && app.Form.monitor.Visible));
+                Assert.NotEqual(3000000, device.FirmwareLength);
+                App.WaitFor(() => device.FirmwareLength == 3000000 && !app.Ui(() => app.Form.monitor.Visible), 120000);
             });
         }
 

@@ -80,5 +80,25 @@ namespace Tests
             }
             finally { server.Kill(); }
         }
+
+        [Fact]
+        public void AFailedDownloadIsReportedAndNotRun()
+        {
+            var missing = Path.Combine(Path.GetTempPath(), "missing-download");
+            Directory.CreateDirectory(missing);
+            File.WriteAllText(Path.Combine(missing, "version.txt"), "9.9.0\nsetup_missing.exe\n");
+            var server = Serve(missing);
+            try
+            {
+                var dialog = Check();
+                app.Ui(() => ((Button)dialog.Controls["b_update"]).PerformClick());
+                var report = app.Dialog(20000, dialog);
+                Assert.Contains("404", app.Texts(report));
+                Assert.DoesNotContain("Download completed", app.Texts(report));
+                app.Answer(report, DialogResult.OK);
+                App.WaitFor(() => app.Ui(() => !dialog.Visible));
+            }
+            finally { server.Kill(); }
+        }
     }
 }
