@@ -812,7 +812,7 @@ namespace websocket_sharp_server
                                         var result = System.Windows.Forms.MessageBox.Show(message, title, buttons);
                                         if (result == System.Windows.Forms.DialogResult.No)
                                         {
-                                            myForm.maintenancePath = System.IO.Path.GetDirectoryName(ofd.FileName);
+                                            myForm.maintenancePath = ofd.FileName;
                                             return;
                                         }
                                     }
