@@ -39,6 +39,26 @@ namespace Tests
 
         string Label(Form dialog, string name) { return app.Ui(() => dialog.Controls[name].Text); }
 
+        /// <summary>
+        /// A folder of the stand-in update server that offers version.txt's text.
+        /// </summary>
+        static string Offering(string folder, string versionTxt)
+        {
+            folder = Path.Combine(Path.GetTempPath(), folder);
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "version.txt"), versionTxt);
+            return folder;
+        }
+
+        /// <summary>
+        /// Presses Update now in the update dialog; gives the report that opens over it.
+        /// </summary>
+        Form UpdateNow(Form dialog)
+        {
+            app.Ui(() => ((Button)dialog.Controls["b_update"]).PerformClick());
+            return app.Dialog(20000, dialog);
+        }
+
         [Fact]
         public void ANewerVersionIsOfferedAndNoOtherIs()
         {
@@ -53,10 +73,7 @@ namespace Tests
                 App.WaitFor(() => app.Ui(() => !dialog.Visible));
             }
             finally { server.Kill(); }
-            var same = Path.Combine(Path.GetTempPath(), "same-version");
-            Directory.CreateDirectory(same);
-            File.WriteAllText(Path.Combine(same, "version.txt"), "1.0.0\nsetup.exe\n");
-            server = Serve(same);
+            server = Serve(Offering("same-version", "1.0.0\nsetup.exe\n"));
             try { Assert.Null(Check(3000)); }
             finally { server.Kill(); }
         }
@@ -70,8 +87,7 @@ namespace Tests
             try
             {
                 var dialog = Check();
-                app.Ui(() => ((Button)dialog.Controls["b_update"]).PerformClick());
-                var completed = app.Dialog(20000, dialog);
+                var completed = UpdateNow(dialog);
                 Assert.Contains("Download completed", app.Texts(completed));
                 Assert.Equal("100%", Label(dialog, "labelPerc"));
                 app.Answer(completed, DialogResult.OK);
@@ -84,15 +100,11 @@ namespace Tests
         [Fact]
         public void AFailedDownloadIsReportedAndNotRun()
         {
-            var missing = Path.Combine(Path.GetTempPath(), "missing-download");
-            Directory.CreateDirectory(missing);
-            File.WriteAllText(Path.Combine(missing, "version.txt"), "9.9.0\nsetup_missing.exe\n");
-            var server = Serve(missing);
+            var server = Serve(Offering("missing-download", "9.9.0\nsetup_missing.exe\n"));
             try
             {
                 var dialog = Check();
-                app.Ui(() => ((Button)dialog.Controls["b_update"]).PerformClick());
-                var report = app.Dialog(20000, dialog);
+                var report = UpdateNow(dialog);
                 Assert.Contains("404", app.Texts(report));
                 Assert.DoesNotContain("Download completed", app.Texts(report));
                 app.Answer(report, DialogResult.OK);
