@@ -275,27 +275,18 @@ namespace websocket_sharp_server
 
                         sendMessage.HEADER.resource = "/registration";
                         sendMessage.HEADER.isRequest = false;
-                        global::Newtonsoft.Json.JsonConvert.SerializeObject(sendMessage, global::Newtonsoft.Json.Formatting.Indented, new global::Newtonsoft.Json.JsonSerializerSettings
-                        {
-                            NullValueHandling = global::Newtonsoft.Json.NullValueHandling.Ignore
-                        });
                         Send2Client(sendMessage);
 
                         sendMessage.HEADER.resource = "/maintenance/deviceInfo";
                         sendMessage.HEADER.isRequest = true;
                         sendMessage.HEADER.operation = "GET";
                         sendMessage.PAYLOAD = null;
-                        global::Newtonsoft.Json.JsonConvert.SerializeObject(sendMessage, global::Newtonsoft.Json.Formatting.Indented, new global::Newtonsoft.Json.JsonSerializerSettings
-                        {
-                            NullValueHandling = global::Newtonsoft.Json.NullValueHandling.Ignore
-                        });
                         Send2Client(sendMessage);
 
                         sendMessage.HEADER.resource = "/secrets";
                         sendMessage.HEADER.isRequest = true;
                         sendMessage.HEADER.operation = "GET";
                         sendMessage.PAYLOAD = null;
-                        global::Newtonsoft.Json.JsonConvert.SerializeObject(sendMessage, global::Newtonsoft.Json.Formatting.Indented, new global::Newtonsoft.Json.JsonSerializerSettings { NullValueHandling = global::Newtonsoft.Json.NullValueHandling.Ignore });
                         Send2Client(sendMessage);
                     }
 
@@ -333,7 +324,6 @@ namespace websocket_sharp_server
                             checkSettings(myIpDevice.settings.network, myCopyIpDevice.settings.network, apiMessage.HEADER.resource);
                             getACopy = false;
                             myForm.Invoke(new global::System.Windows.Forms.MethodInvoker(delegate { global::System.Windows.Forms.MessageBox.Show(myForm.myStrings.giveString("application", "transmittedTo", false) + ": " + myIpDevice.maintenance.deviceInfo.articleNumber + ":" + myIpDevice.maintenance.deviceInfo.serialNumber.Trim(' ') + "." + global::System.Environment.NewLine + myForm.myStrings.giveString("application", "rebootingNow", false)); }));
-                            var dummpyMessage = new global::websocket_sharp_server.apiMessage();
                             rebootDevice(0);
                             myForm.Invoke(new global::System.Windows.Forms.MethodInvoker(delegate { myForm.Cursor = global::System.Windows.Forms.Cursors.Default; }));
                         }
@@ -823,7 +813,7 @@ namespace websocket_sharp_server
                                     log("FirmwareVersion of File: " + myIpDevice.fromServer.firmwareUpdate.giveFwVersion(myIpDevice.fromServer.firmwareUpdate.fileName));
                                     global::websocket_sharp_server.apiMessage firmwareUpdateMessages = new global::websocket_sharp_server.apiMessage(ID, "/fromServer/firmwareUpdate");
                                     firmwareUpdateMessages.HEADER.isRequest = false;
-                                    firmwareUpdateMessages.HEADER.parameter = myIpDevice.fromServer.firmwareUpdate.checksum.ToString();
+                                    firmwareUpdateMessages.HEADER.parameter = myIpDevice.fromServer.firmwareUpdate.checksum;
                                     firmwareUpdateMessages.PAYLOAD = global::Newtonsoft.Json.Linq.JToken.Parse(myIpDevice.fromServer.firmwareUpdate.restoreArray());
                                     var packets = (long)System.Math.Floor(new System.IO.FileInfo(myIpDevice.fromServer.firmwareUpdate.fileName).Length / 1024f);
                                     System.Action action = delegate {
@@ -864,8 +854,7 @@ namespace websocket_sharp_server
                             };
                             tlp.Controls.Add(fupdate, 1, tlpIndex++);
 
-                            var tab = myForm.TabGeneral;
-                            myForm.add2TapPage(tab, tlp);
+                            myForm.add2TapPage(myForm.TabGeneral, tlp);
                             getAll = true;
                         }
 
@@ -1016,8 +1005,7 @@ namespace websocket_sharp_server
                                 tlp.Controls.Add(ch1, 1, tlpControlIndex++);
                             }
 
-                            var tab = myForm.TabAudio;
-                            myForm.add2TapPage(tab, tlp);
+                            myForm.add2TapPage(myForm.TabAudio, tlp);
                         }
 
                         if (apiMessage.HEADER.resource == "/settings/sipAccounts")
@@ -1097,8 +1085,7 @@ namespace websocket_sharp_server
                                 tlpIndex = (short)(tlpIndex + 2);
                             }
 
-                            var tab = myForm.TabSipAccount;
-                            myForm.add2TapPage(tab, tlp);
+                            myForm.add2TapPage(myForm.TabSipAccount, tlp);
                         }
 
                         if (apiMessage.HEADER.resource == "/settings/timeDate")
@@ -1154,8 +1141,7 @@ namespace websocket_sharp_server
                                 tlp.Controls.Add(dnsServ, 1 + i, 7);
                             }
 
-                            var tab = myForm.TabNetwork;
-                            myForm.add2TapPage(tab, tlp);
+                            myForm.add2TapPage(myForm.TabNetwork, tlp);
                         }
 
                         if (apiMessage.HEADER.resource == "/settings/display")
@@ -1168,7 +1154,6 @@ namespace websocket_sharp_server
                             tlp.RowCount = 10;
                             tlp.ColumnCount = 2;
 
-                            var tab = myForm.TabVideo;
                             short tlpIndex = 0;
                             myIpDevice.settings.display = global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.mydisplay>(apiMessage.PAYLOAD.ToString(), jSonSettings);
 
@@ -1232,7 +1217,7 @@ namespace websocket_sharp_server
                             auto.DataBindings.Add("Checked", myIpDevice.settings.timeDate, "autoDst", false, global::System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
                             tlp.Controls.Add(auto, 1, tlpIndex++);
 
-                            myForm.add2TapPage(tab, tlp);
+                            myForm.add2TapPage(myForm.TabVideo, tlp);
                         }
                         myIpDevice.oldSettingString = global::Newtonsoft.Json.JsonConvert.SerializeObject(myIpDevice, global::Newtonsoft.Json.Formatting.Indented, new global::Newtonsoft.Json.JsonSerializerSettings
                         {
