@@ -208,7 +208,7 @@ namespace websocket_sharp_server
             this.Recource.Text = "Resource";
             this.lbResource.Name = "lbResource";
             this.lbResource.Size = new System.Drawing.Size(260, 95);
-            this.lbResource.SelectedIndexChanged += new System.EventHandler(this.ListBox1_SelectedIndexChanged);
+            this.lbResource.SelectedIndexChanged += new System.EventHandler(this.lbResource_SelectedIndexChanged);
             this.Label3.AutoSize = true;
             this.Label3.Name = "Label3";
             this.Label3.Text = "Id";
@@ -379,14 +379,14 @@ namespace websocket_sharp_server
 
                         if (apiMessage.HEADER.resource.StartsWith("/shared/cameras/_"))
                         {
-                            var sipYfy_ = apiMessage.HEADER.resource.Substring(apiMessage.HEADER.resource.IndexOf("/_") + 1);
-                            if (!myIpDevice.settings.cameras.Keys.Contains(sipYfy_)) myIpDevice.settings.cameras.Add(sipYfy_, global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.myCameras>(apiMessage.PAYLOAD.ToString(), jSonSettings));
+                            var key = apiMessage.HEADER.resource.Substring(apiMessage.HEADER.resource.IndexOf("/_") + 1);
+                            if (!myIpDevice.settings.cameras.Keys.Contains(key)) myIpDevice.settings.cameras.Add(key, global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.myCameras>(apiMessage.PAYLOAD.ToString(), jSonSettings));
                         }
 
                         if (apiMessage.HEADER.resource.StartsWith("/shared/sipContacts/_"))
                         {
-                            var sipYfy_ = apiMessage.HEADER.resource.Substring(apiMessage.HEADER.resource.IndexOf("/_") + 1);
-                            if (!myIpDevice.settings.sipContacts.Keys.Contains(sipYfy_)) myIpDevice.settings.sipContacts.Add(sipYfy_, global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.mysipContacts>(apiMessage.PAYLOAD.ToString(), jSonSettings));
+                            var key = apiMessage.HEADER.resource.Substring(apiMessage.HEADER.resource.IndexOf("/_") + 1);
+                            if (!myIpDevice.settings.sipContacts.Keys.Contains(key)) myIpDevice.settings.sipContacts.Add(key, global::Newtonsoft.Json.JsonConvert.DeserializeObject<ipDevice.mySettings.mysipContacts>(apiMessage.PAYLOAD.ToString(), jSonSettings));
                         }
 
                         if (apiMessage.HEADER.resource.StartsWith("/settings/buttonGroups/_"))
@@ -417,9 +417,9 @@ namespace websocket_sharp_server
                                             List<ipDevice.mySettings.mybuttonGroup.mybutton> listOfButtonsInState = new List<ipDevice.mySettings.mybuttonGroup.mybutton>();
                                             foreach (var state in bgSource.states)
                                             {
-                                                var at = new ipDevice.mySettings.mybuttonGroup.mybutton();
-                                                at.state = state;
-                                                listOfButtonsInState.Add(at);
+                                                var button = new ipDevice.mySettings.mybuttonGroup.mybutton();
+                                                button.state = state;
+                                                listOfButtonsInState.Add(button);
                                             };
                                             grp.Value.buttons.Add(listOfButtonsInState);
                                         }
@@ -443,9 +443,9 @@ namespace websocket_sharp_server
 
                                         int tlpButtonIndex = 0;
 
-                                        foreach (var vz in grp.Value.buttons)
+                                        foreach (var buttonStates in grp.Value.buttons)
                                         {
-                                            foreach (var btn in vz)
+                                            foreach (var btn in buttonStates)
                                             {
                                                 if (state == btn.state)
                                                 {
@@ -650,15 +650,15 @@ namespace websocket_sharp_server
                             apiMessage.HEADER.operation = "GET";
                             apiMessage.PAYLOAD = null;
 
-                            var withoutDuty = new List<string>();
+                            var groupIds = new List<string>();
                             foreach (ipDevice.mymaintenance.mydeviceinfo.mybuttonGroups bgroup in myIpDevice.maintenance.deviceInfo.buttonGroups)
-                                withoutDuty.Add(bgroup.id);
+                                groupIds.Add(bgroup.id);
                             int buttonCount = 0;
 
                             keys.keys_.Sort();
                             foreach (string key in keys.keys_)
                             {
-                                if (withoutDuty.Contains(key))
+                                if (groupIds.Contains(key))
                                 {
                                     apiMessage.HEADER.resource = "/settings/buttonGroups/" + key;
                                     Send2Client(apiMessage);
@@ -1196,7 +1196,7 @@ namespace websocket_sharp_server
                             button.Text = myForm.myStrings.giveString("application", "configureCamera", false);
                             button.AutoSize = true;
                             button.AutoSizeMode = global::System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-                            button.Click += new global::System.EventHandler(delegate (object z, EventArgs m) { myForm.iniCamera(); });
+                            button.Click += new global::System.EventHandler(delegate (object sender, EventArgs args) { myForm.iniCamera(); });
                             tlp.Controls.Add(button, 1, tlpIndex++);
 
                             tlp.Controls.Add(new global::System.Windows.Forms.Label { Text = myForm.myStrings.giveString("settings.timeDate", "server", false) + ":", AutoSize = true, Margin = new global::System.Windows.Forms.Padding(5) }, 0, tlpIndex);
@@ -1207,10 +1207,10 @@ namespace websocket_sharp_server
                             tlp.Controls.Add(timeServer, 1, tlpIndex++);
 
                             tlp.Controls.Add(new global::System.Windows.Forms.Label { Text = myForm.myStrings.giveString("settings.timeDate", "zone", false) + ":", AutoSize = true, Margin = new global::System.Windows.Forms.Padding(5) }, 0, tlpIndex);
-                            var deviceId = new global::System.Windows.Forms.ComboBox();
-                            for (short i = -12; i < 13; i++) deviceId.Items.Add(i);
-                            deviceId.DataBindings.Add("SelectedItem", myIpDevice.settings.timeDate, "zone", false, global::System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
-                            tlp.Controls.Add(deviceId, 1, tlpIndex++);
+                            var zone = new global::System.Windows.Forms.ComboBox();
+                            for (short i = -12; i < 13; i++) zone.Items.Add(i);
+                            zone.DataBindings.Add("SelectedItem", myIpDevice.settings.timeDate, "zone", false, global::System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
+                            tlp.Controls.Add(zone, 1, tlpIndex++);
 
                             tlp.Controls.Add(new global::System.Windows.Forms.Label { Text = myForm.myStrings.giveString("settings.timeDate", "autoDst", false) + ":", AutoSize = true, Margin = new global::System.Windows.Forms.Padding(5) }, 0, tlpIndex);
                             var auto = new global::System.Windows.Forms.CheckBox() { Margin = new global::System.Windows.Forms.Padding(5) };

@@ -49,9 +49,9 @@ namespace websocket_sharp_server
 					this.sw.Start();
 					this.webClient.DownloadFileAsync(new Uri(global::websocket_sharp_server.Properties.Settings.Default.updateServer + this.dateiname), Path.GetTempPath() + this.dateiname);
 				}
-				catch (Exception obj)
+				catch (Exception ex)
 				{
-					MessageBox.Show(obj.Message);
+					MessageBox.Show(ex.Message);
 				}
 			}
 			finally
