@@ -16,7 +16,7 @@ namespace websocket_sharp_server
         {
             public static Form1 myForm;
 
-            public ipDevice myIpDevice = new ipDevice(0);
+            public ipDevice myIpDevice = new ipDevice((short)myEnums.devicetyps.device);
             public ipDevice myCopyIpDevice;
             public bool wait4Quittung;
             public bool getACopy;
