@@ -10,8 +10,6 @@ namespace Tests
         readonly App app;
         public EditorTests(App app) { this.app = app; }
 
-        const string indoor = "IVW5410-0140:100234";
-
         /// <summary>
         /// Checks exactly the contacts named in a contact dialog and answers it.
         /// </summary>
@@ -82,11 +80,11 @@ namespace Tests
                 {
                     var grid = App.All(dialog).OfType<PropertyGrid>().First();
                     ((websocket_sharp_server.ipDevice.mySettings.myCameras)grid.SelectedObject).description = "Entrance";
-            });
-            app.Answer(dialog, DialogResult.OK);
-            app.Store();
-            Assert.Equal("Entrance", (string)device.Get("/shared/cameras/_0/description"));
-            Assert.Equal("front", (string)device.Get("/shared/cameras/_0/locationId"));
+                });
+                app.Answer(dialog, DialogResult.OK);
+                app.Store();
+                Assert.Equal("Entrance", (string)device.Get("/shared/cameras/_0/description"));
+                Assert.Equal("front", (string)device.Get("/shared/cameras/_0/locationId"));
             });
         }
 

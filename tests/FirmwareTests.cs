@@ -13,8 +13,6 @@ namespace Tests
         readonly App app;
         public FirmwareTests(App app) { this.app = app; }
 
-        const string indoor = "IVW5410-0140:100234";
-
         /// <summary>
         /// Presses Firmware update on the General tab and opens file in the file dialog.
         /// </summary>
